@@ -165,7 +165,7 @@ namespace PowerPointAddIn1.UI
             // A file already at the temp path is reused without downloading again.
             if (!File.Exists(imageFile))
             {
-                using (WebClient wc = new WebClient())
+                using (WebClient wc = new PatientWebClient())
                 {
                     wc.DownloadFile(
                         new System.Uri(url),
