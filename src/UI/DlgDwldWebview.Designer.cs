@@ -9,7 +9,7 @@ namespace PowerPointAddIn1.UI
         {
             this.labelInfo = new Label() { Location = new Point(12, 12), Size = new Size(360, 40),
                 Text = "The Microsoft Edge WebView2 Runtime is needed to show the picker. Download and install it from:" };
-            this.linkDownload = new LinkLabel() { Location = new Point(12, 56), Size = new Size(360, 20),
+            this.linkDownload = new LinkLabel() { Location = new Point(12, 56), AutoSize = true,
                 Text = "https://developer.microsoft.com/microsoft-edge/webview2/" };
             this.linkDownload.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkDownload_LinkClicked);
             this.buttonClose = new Button() { Location = new Point(297, 88), Text = "Close" };
