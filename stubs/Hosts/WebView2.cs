@@ -117,7 +117,7 @@ namespace Microsoft.Web.WebView2.Core
 
         void Read(Action loaded)
         {
-            byte[] buffer = new byte[1 << 24];
+            byte[] buffer = new byte[1 << 20];
             try
             {
                 while (true)
