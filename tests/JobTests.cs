@@ -22,7 +22,7 @@ public class Server : IDisposable
     public Server()
     {
         string media = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "BelrolinMedia")).FullName;
-        foreach (string name in "a.png b.jpg c.mp4".Split())
+        foreach (string name in "a.png b.jpg c.mp4 d.pdf".Split())
         {
             File.WriteAllText(Path.Combine(media, name), name);
             File.Delete(U.GetDownloadTempPathFromUrl(JobTests.Url(name)));
@@ -36,7 +36,7 @@ public class Server : IDisposable
 
 public class JobTests : IClassFixture<Server>, IDisposable
 {
-    readonly Forms.Timer closer = new Forms.Timer { Interval = 100 };
+    readonly Forms.Timer closer = new Forms.Timer { Interval = 500 };
     readonly Microsoft.Office.Interop.PowerPoint.Application powerPoint = new Microsoft.Office.Interop.PowerPoint.Application();
     Slides Slides => powerPoint.ActivePresentation.Slides;
     Form dialog;
@@ -48,8 +48,8 @@ public class JobTests : IClassFixture<Server>, IDisposable
         powerPoint.ActiveWindow.View.Slide = Slides[0];
         closer.Tick += (sender, e) =>
         {
-            dialog = Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal) ?? dialog;
             dialog?.Close();
+            dialog = Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal) ?? dialog;
         };
     }
 
@@ -76,7 +76,7 @@ public class JobTests : IClassFixture<Server>, IDisposable
         return Forms.Application.OpenForms.OfType<Form1>().Last();
     }
 
-    void Pick(string boxes)
+    Form Pick(string boxes, string then = "insert.click()")
     {
         Form1 form = Open();
         WebView2 web = (WebView2)form.Controls["webView"];
@@ -87,15 +87,15 @@ public class JobTests : IClassFixture<Server>, IDisposable
             return result.Result;
         };
         Until(() => web.CoreWebView2 != null && eval("picker.hidden") == "false");
-        eval(boxes + ".forEach(i => picker.querySelectorAll('input')[i].click()); insert.click()");
+        eval(boxes + ".forEach(i => picker.querySelectorAll('input')[i].click()); " + then);
         Until(() => form.IsDisposed);
-        Assert.Null(dialog);
+        return dialog;
     }
 
     [Fact]
     public void TwoPicturesGoOnTheCurrentSlideAndANewSlideAfterIt()
     {
-        Pick("[0, 1]");
+        Assert.Null(Pick("[0, 1]"));
         Assert.Equal(new[] { "Title", "Title", "Content" }, Slides.Select(s => s.CustomLayout.Name));
         Assert.Equal("a.png", File.ReadAllText(Slides[0].Shapes.Single(s => s.Kind == "picture").FileName));
         Assert.Equal("b.jpg", File.ReadAllText(Slides[1].Shapes.Single(s => s.Kind == "picture").FileName));
@@ -107,15 +107,22 @@ public class JobTests : IClassFixture<Server>, IDisposable
         Slides[0].Shapes.Add(new Shape());
         powerPoint.ActiveWindow.Selection.Type = PpSelectionType.ppSelectionShapes;
         powerPoint.ActiveWindow.Selection.ShapeRange.AddRange(Slides[0].Shapes);
-        Pick("[0]");
+        Assert.Null(Pick("[0, 1]"));
         Assert.Equal("a.png", File.ReadAllText(Slides[0].Shapes.Single().Fill.Picture));
+        Assert.Equal("b.jpg", File.ReadAllText(Slides[1].Shapes.Single().FileName));
     }
 
     [Fact]
     public void AVideoIsAddedAsMedia()
     {
-        Pick("[2]");
+        Assert.NotNull(Pick("[2, 3]"));
         Assert.Equal("c.mp4", File.ReadAllText(Slides[0].Shapes.Single(s => s.Kind == "media").FileName));
+    }
+
+    [Fact]
+    public void AValueThatFailsToParseIsReportedOnce()
+    {
+        Assert.NotNull(Pick("[]", "url.value = 'not a picked item'"));
     }
 
     [Fact]

@@ -32,7 +32,7 @@ namespace PowerPointAddIn1.UI
             }
         }
 
-        async void InitWebView()
+        void InitWebView()
         {
             string url = "https://" + GV.BelrolinUrl + "/plugin/app/";
             webView.Source = new Uri(url);
@@ -95,7 +95,7 @@ namespace PowerPointAddIn1.UI
                 // The script result arrives as a JSON string literal, so the outer quotes are cut
                 // and escaped quotes are unescaped before parsing as an object or array.
                 if (s.Length >3) s = s.Substring(1, s.Length - 2);
-                s = s.Replace("\\\\\"", "\\u022");
+                s = s.Replace("\\\\\\\"", "\\u0022");
                 s = s.Replace("\\\"", "\"");
                 var filename = Path.Combine(Path.GetTempPath(), "BelrolinPpt.log");
                 File.AppendAllText(filename, s + Environment.NewLine);
@@ -112,12 +112,14 @@ namespace PowerPointAddIn1.UI
             {
                 // Any parse failure stops polling and closes the form, so a bad result is reported
                 // once rather than on every tick.
-                MessageBox.Show("Json error: " + s + " : " + ex.Message);
                 timer1.Enabled = false;
+                MessageBox.Show("Json error: " + s + " : " + ex.Message);
                 Close();
                 return;
             }
             if (list.Count == 0) return;
+            // Polling stops once a non-empty list is read, before it is inserted; the form then closes.
+            timer1.Enabled = false;
 
             // The item's position decides placement: item 0 goes on the current slide and each
             // later item on a new slide after it.
@@ -128,8 +130,6 @@ namespace PowerPointAddIn1.UI
                 i++;
             }
 
-            // Polling stops after the first non-empty list is inserted; the form then closes.
-            timer1.Enabled = false;
             Close();
 
         }
@@ -190,10 +190,10 @@ namespace PowerPointAddIn1.UI
             }
             else
             {
-                // With shapes selected, an image fills them instead of being added as a new
-                // picture; videos ignore the selection.
+                // With shapes selected, the first item's image fills them instead of being added as
+                // a new picture; videos ignore the selection.
                 List<Shape> shapes = GetSelectedShapes(Globals.ThisAddIn.Application.ActiveWindow.Selection);
-                if (shapes.Count > 0)
+                if (num == 0 && shapes.Count > 0)
                 {
                     Globals.ThisAddIn.Application.ActiveWindow.Selection.ShapeRange.Fill.UserPicture(imageFile);
                 }
