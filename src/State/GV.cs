@@ -1,9 +1,4 @@
 using System;
-using System.Windows.Forms;
-
-using Microsoft.Office.Core;
-
-
 
 namespace PowerPointAddIn1.State
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Windows.Forms;
@@ -11,8 +10,6 @@ using PowerPointAddIn1.State;
 using Microsoft.Office.Interop.PowerPoint;
 using PowerPointAddIn1.Utils;
 using Microsoft.Web.WebView2.Core;
-using System.Net.Http;
-using System.Net.Http.Headers;
 
 namespace PowerPointAddIn1.UI
 {
