@@ -44,9 +44,9 @@ namespace PowerPointAddIn1.ObjectModel
     /// </summary>
     public class PatientWebClient : WebClient {
         protected override WebRequest GetWebRequest(Uri uri) {
-            WebRequest w = base.GetWebRequest(uri);
-            w.Timeout = 120 * 1000;
-            return w;
+            WebRequest request = base.GetWebRequest(uri);
+            request.Timeout = 120 * 1000;
+            return request;
         }
     }
 }

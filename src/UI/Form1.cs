@@ -102,8 +102,8 @@ namespace PowerPointAddIn1.UI
                     list = JsonConvert.DeserializeObject<List<BelrolinObj>>(s);
                 else
                 { 
-                    BelrolinObj ko = JsonConvert.DeserializeObject<BelrolinObj>(s);
-                    list.Add(ko);
+                    BelrolinObj item = JsonConvert.DeserializeObject<BelrolinObj>(s);
+                    list.Add(item);
                 }
             } catch (Exception ex)
             {
@@ -121,9 +121,9 @@ namespace PowerPointAddIn1.UI
             // The item's position decides placement: item 0 goes on the current slide and each
             // later item on a new slide after it.
             int i = 0;
-            foreach (BelrolinObj ko in list)
+            foreach (BelrolinObj item in list)
             {
-                InsertBelrolinObj(ko, s, i);
+                InsertBelrolinObj(item, s, i);
                 i++;
             }
 
@@ -131,29 +131,29 @@ namespace PowerPointAddIn1.UI
 
         }
 
-        private void InsertBelrolinObj(BelrolinObj ko, string s, int num)
+        private void InsertBelrolinObj(BelrolinObj item, string s, int num)
         {
-            if (!ko.IsImage() && !ko.IsVideo())
+            if (!item.IsImage() && !item.IsVideo())
             {
-                MessageBox.Show("File type is neither image nor video: " + ko.type + " : " + s);
+                MessageBox.Show("File type is neither image nor video: " + item.type + " : " + s);
             }
             else
             {
                 try
                 {
-                    AddImage(ko, num);
+                    AddImage(item, num);
                 }
                 catch (Exception ex)
                 {
-                    MessageBox.Show("Error while inserting image: " + ko.url + " : " + ex.Message);
+                    MessageBox.Show("Error while inserting image: " + item.url + " : " + ex.Message);
                 }
             }
         }
 
 
-        private void AddImage(BelrolinObj ko, int num)
+        private void AddImage(BelrolinObj item, int num)
         {
-            string url = ko.url;
+            string url = item.url;
 
             // Forces TLS 1.2 for the download for the whole process.
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
@@ -174,14 +174,14 @@ namespace PowerPointAddIn1.UI
             if (num > 0)
             {
                 CustomLayout slidelayout = currentslide.CustomLayout;
-                Slides ss = Globals.ThisAddIn.Application.ActivePresentation.Slides; 
+                Slides slides = Globals.ThisAddIn.Application.ActivePresentation.Slides; 
                 // A new slide is placed at the current index plus num with the current slide's
                 // layout, so items 1, 2, 3 land on consecutive slides after the current one.
-                Slide newSlide = ss.AddSlide(((int) currentslide.SlideIndex) + num, slidelayout);
+                Slide newSlide = slides.AddSlide(((int) currentslide.SlideIndex) + num, slidelayout);
                 currentslide = newSlide;
             }
 
-            if (ko.IsVideo())
+            if (item.IsVideo())
             {
                 currentslide.Shapes.AddMediaObject2(imageFile);
             }
@@ -210,9 +210,9 @@ namespace PowerPointAddIn1.UI
             List<Shape> shapes = new List<Shape>();
             // Only a shape selection with at least one shape counts; text or slide selections
             // yield an empty list.
-            bool show = (selection.Type == PpSelectionType.ppSelectionShapes &&
+            bool hasShapes = (selection.Type == PpSelectionType.ppSelectionShapes &&
                 selection.ShapeRange.Count > 0);
-            if (!show) return shapes;
+            if (!hasShapes) return shapes;
             foreach (Shape shape in selection.ShapeRange)
             {
                 shapes.Add(shape);
