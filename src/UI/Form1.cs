@@ -196,7 +196,7 @@ namespace PowerPointAddIn1.UI
                 }
                 else
                 {
-                    Shape newShape = currentslide.Shapes.AddPicture2(imageFile,
+                    currentslide.Shapes.AddPicture2(imageFile,
                                      Microsoft.Office.Core.MsoTriState.msoTrue,
                                      Microsoft.Office.Core.MsoTriState.msoTrue,
                                      0,
