@@ -177,8 +177,7 @@ namespace PowerPointAddIn1.UI
                 Slides slides = Globals.ThisAddIn.Application.ActivePresentation.Slides; 
                 // A new slide is placed at the current index plus num with the current slide's
                 // layout, so items 1, 2, 3 land on consecutive slides after the current one.
-                Slide newSlide = slides.AddSlide(((int) currentslide.SlideIndex) + num, slidelayout);
-                currentslide = newSlide;
+                currentslide = slides.AddSlide(((int) currentslide.SlideIndex) + num, slidelayout);
             }
 
             if (item.IsVideo())
